@@ -106,8 +106,7 @@ public static class Program {
         if (words.Length == 0) {
             return false;
         }
-        int number = 0;
-        bool numbered = int.TryParse(words[^1], out number);
+        bool numbered = int.TryParse(words[^1], out int number);
         if (words[0] == "wait" && words.Length == 2 && float.TryParse(words[1], out float seconds)) {
             loaded = Wait(seconds);
             return true;
