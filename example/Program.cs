@@ -131,20 +131,34 @@ public static class Program {
         return obj.activeSelf ? "open" + details : "closed";
     }
 
+    /// <summary>The stunt hints shown.</summary>
+    public static string[] Hints(GamePlayManager manager) {
+        return typeof(GamePlayManager).GetFields().Where(field => field.Name.EndsWith("Image") && field.FieldType == typeof(GameObject))
+            .Where(field => ((GameObject)field.GetValue(manager)).activeSelf).Select(field => field.Name).ToArray();
+    }
+
+    /// <summary>The goal panel: the sprites of the enabled slots in order.</summary>
+    public static string[] Goals(GamePlayManager manager) {
+        return manager.objectiveImage.Where(slot => slot.enabled && slot.gameObject.activeSelf).Select(slot => slot.sprite.name).ToArray();
+    }
+
+    /// <summary>The children of this level's levelNo entry that are on.</summary>
+    public static int[] StuntsDone(GamePlayManager manager) {
+        var level = manager.levelNoManagerObj.levelNo[PlayerPrefs.GetInt("LevelID") - 1].transform;
+        return Enumerable.Range(0, 7).Where(child => level.GetChild(child).gameObject.activeSelf).ToArray();
+    }
+
     /// <summary>What the screen shows.</summary>
     public static string Screen(GamePlayManager manager) {
-        var level = manager.levelNoManagerObj.levelNo[PlayerPrefs.GetInt("LevelID") - 1].transform;
-        var hints = typeof(GamePlayManager).GetFields().Where(field => field.Name.EndsWith("Image") && field.FieldType == typeof(GameObject))
-            .Where(field => ((GameObject)field.GetValue(manager)).activeSelf).Select(field => field.Name);
         return string.Join(Environment.NewLine,
             "scene " + Application.loadedLevelName + ", timeScale " + Time.timeScale + ", " + manager.coinCollectionText.text,
             "objective dialog: " + Shown(manager.gameObjectiveDialog, ", \"" + manager.coinTextonObjectiveDialog.text + "\""
                 + (manager.okBtn.activeSelf ? ", OK" : "") + (manager.playContinueBtn.activeSelf ? ", Continue" : "")),
             "pause dialog: " + Shown(manager.pauseGameDialogueBg),
             "video dialog: " + Shown(manager.rewardedVideoDialog, ", countdown \"" + manager.rewardedVideoTime.text + "\""),
-            "stunt hints: " + string.Join(" ", hints),
-            "goals: " + string.Join(" ", manager.objectiveImage.Where(slot => slot.enabled && slot.gameObject.activeSelf).Select(slot => slot.sprite.name)),
-            "stunts done (levelNo children on): " + string.Join(" ", Enumerable.Range(0, 7).Where(child => level.GetChild(child).gameObject.activeSelf)),
+            "stunt hints: " + string.Join(" ", Hints(manager)),
+            "goals: " + string.Join(" ", Goals(manager)),
+            "stunts done (levelNo children on): " + string.Join(" ", StuntsDone(manager)),
             "fuel " + manager.redHealthBar.transform.localScale.x.ToString("0.000") + ", car " + manager.carBodyrender.material.mainTexture.name
                 + ", GameOver: " + PlayerPrefs.GetString("GameOver"),
             "");

@@ -15,7 +15,6 @@ namespace UnityEngine {
 
     public class GameObject : Object {
         internal readonly List<Component> components = new List<Component>();
-        bool active = true;
 
         public GameObject(string name) {
             this.name = name;
@@ -25,10 +24,10 @@ namespace UnityEngine {
 
         public Transform transform { get; }
         public GameObject gameObject => this;
-        public bool activeSelf => active;
+        public bool activeSelf { get; private set; } = true;
 
         public void SetActive(bool value) {
-            active = value;
+            activeSelf = value;
         }
 
         public T GetComponent<T>() {

@@ -25,11 +25,6 @@ public class GamePlayManagerTests {
         return printed.ToString().Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
     }
 
-    static string[] Hints(GamePlayManager manager) {
-        return Enumerable.Range(1, 9).Where(n => ((GameObject)typeof(GamePlayManager).GetField($"stunt{n}Image").GetValue(manager)).activeSelf)
-            .Select(n => $"stunt{n}Image").ToArray();
-    }
-
     static GamePlayManager EmptyBar(bool videoLoaded) {
         var manager = Play(1);
         if (videoLoaded) {
@@ -65,9 +60,8 @@ public class GamePlayManagerTests {
         Assert.True(manager.gameObjectiveDialog.activeSelf);
         Assert.Equal($"Collect {coins} Coins & Complete All Stunts", manager.coinTextonObjectiveDialog.text);
         Assert.Equal("Coins: 0", manager.coinCollectionText.text);
-        Assert.Equal(new[] { $"stunt{firstHint}Image" }, Hints(manager));
-        var goals = manager.objectiveImage.Where(slot => slot.enabled && slot.gameObject.activeSelf).Select(slot => slot.sprite.name);
-        Assert.Equal(stunts.Split(' ').Select(n => $"stunt{n}ObjeciveImage").OrderBy(name => name), goals);
+        Assert.Equal(new[] { $"stunt{firstHint}Image" }, Program.Hints(manager));
+        Assert.Equal(stunts.Split(' ').Select(n => $"stunt{n}ObjeciveImage").OrderBy(name => name), Program.Goals(manager));
         Assert.Equal(0f, Time.timeScale);
         Assert.Same(manager.mainTexture[1], manager.carBodyrender.material.mainTexture);
     }
@@ -158,17 +152,16 @@ public class GamePlayManagerTests {
     public void StuntTargetsMoveTheHintsAlongAndMarkTheStuntsDone() {
         var steps = new[] { (1, 6), (2, 3), (3, 3), (4, 1), (5, 3), (8, 3), (9, 3) };
         var manager = Play(10);
-        var level = manager.levelNoManagerObj.levelNo[9].transform;
         try {
             for (int step = 0; step < steps.Length; step++) {
                 var counter = typeof(TriggerCheck).GetField($"level10stunt{steps[step].Item1}");
                 counter.SetValue(null, steps[step].Item2 - 1);
                 Application.RunFrame();
-                Assert.Equal(new[] { $"stunt{steps[step].Item1}Image" }, Hints(manager));
+                Assert.Equal(new[] { $"stunt{steps[step].Item1}Image" }, Program.Hints(manager));
                 counter.SetValue(null, steps[step].Item2);
                 Application.RunFrame();
-                Assert.Equal(step + 1 < steps.Length ? new[] { $"stunt{steps[step + 1].Item1}Image" } : new string[0], Hints(manager));
-                Assert.Equal(Enumerable.Range(1, Math.Min(step + 1, 6)), Enumerable.Range(0, 7).Where(child => level.GetChild(child).gameObject.activeSelf));
+                Assert.Equal(step + 1 < steps.Length ? new[] { $"stunt{steps[step + 1].Item1}Image" } : new string[0], Program.Hints(manager));
+                Assert.Equal(Enumerable.Range(1, Math.Min(step + 1, 6)), Program.StuntsDone(manager));
             }
         } finally {
             typeof(TriggerCheck).GetFields(BindingFlags.Public | BindingFlags.Static).ToList().ForEach(counter => counter.SetValue(null, 0));
