@@ -701,7 +701,7 @@ public class GamePlayManager : MonoBehaviour {
 
 	public void checkHealthBarValue() {
 		// Runs on every fixed step while the bar is at 0, so each branch below can fire repeatedly
-		// until the scene changes.
+		// until the scene changes; the countdown starts only while the video dialog is closed.
 		if (redHealthBar.transform.localScale.x <= 0) {
 			if (check == 1) {
 				rewardedVideoDialog.SetActive (false);
@@ -715,7 +715,7 @@ public class GamePlayManager : MonoBehaviour {
 			// RewardedVideoLoad. Otherwise the level fails at once.
 			if (rewardedVideoLoaded) {
 				Debug.Log ("vedio Dialogue is on");
-				if (check == 0) {
+				if (check == 0 && !rewardedVideoDialog.activeSelf) {
 					
 					rewardedVideoDialog.SetActive (true);
 					StartCoroutine (counter1 (1f));

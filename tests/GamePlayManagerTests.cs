@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -198,6 +199,8 @@ public class GamePlayManagerTests {
         Assert.True(manager.rewardedVideoDialog.activeSelf);
         Program.Wait(1.1f);
         Assert.Equal("5", manager.rewardedVideoTime.text);
+        // One countdown runs, not one more for every fixed step that the bar stays empty.
+        Assert.Single((IEnumerable)typeof(MonoBehaviour).GetField("routines", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(manager));
         Program.Wait(1);
         Assert.Equal("4", manager.rewardedVideoTime.text);
         Assert.Null(Program.Wait(2.7f));
