@@ -12,7 +12,7 @@ public class GamePlayManager : MonoBehaviour {
     /// Stays 0 until the rewarded-video button is pressed, then becomes 1. From then on an empty
     /// bar fails the level instead of offering the video again.
     /// </summary>
-    int check;
+    int watchVideoPressed;
     public Image[] objectiveImage;
     public Sprite stunt1ObjeciveImage, stunt2ObjeciveImage, stunt3ObjeciveImage, stunt4ObjeciveImage, stunt5ObjeciveImage, stunt6ObjeciveImage, stunt7ObjeciveImage, stunt8ObjeciveImage, stunt9ObjeciveImage;
     public Text coinCollectionText;
@@ -56,7 +56,7 @@ public class GamePlayManager : MonoBehaviour {
     // Use this for initialization
     void Start ()
     {
-		check = 0;
+		watchVideoPressed = 0;
 		// GetInt returns 0 when the key was never saved, so ads run until the remove-ads pref is
 		// set to a non-zero value.
 		if (PlayerPrefs.GetInt (MoPubAds._RemoveAdPrefs) == 0) {
@@ -703,7 +703,7 @@ public class GamePlayManager : MonoBehaviour {
 		// Runs on every fixed step while the bar is at 0, so each branch below can fire repeatedly
 		// until the scene changes; the countdown starts only while the video dialog is closed.
 		if (redHealthBar.transform.localScale.x <= 0) {
-			if (check == 1) {
+			if (watchVideoPressed == 1) {
 				rewardedVideoDialog.SetActive (false);
 				PlayerPrefs.SetString ("GameOver", "GameFail");
 				// Loads the scene that comes after this one in build order, so the failure screen
@@ -715,7 +715,7 @@ public class GamePlayManager : MonoBehaviour {
 			// RewardedVideoLoad. Otherwise the level fails at once.
 			if (rewardedVideoLoaded) {
 				Debug.Log ("vedio Dialogue is on");
-				if (check == 0 && !rewardedVideoDialog.activeSelf) {
+				if (watchVideoPressed == 0 && !rewardedVideoDialog.activeSelf) {
 					
 					rewardedVideoDialog.SetActive (true);
 					StartCoroutine (counter1 (1f));
@@ -761,7 +761,7 @@ public class GamePlayManager : MonoBehaviour {
 	{
 		// Set before the video is shown. This closes any running countdown on its next tick and
 		// blocks a second offer.
-		check = 1;
+		watchVideoPressed = 1;
 		MoPubAds.showRewardVideo (MoPubAds._HeyZappVideoRewardId);
 		rewardedVideoDialog.SetActive (false);
 		// The bar is refilled here already, before the video result comes back, so the refill does
@@ -779,7 +779,7 @@ public class GamePlayManager : MonoBehaviour {
 		yield return new WaitForSeconds (waitTime);
 		rewardedVideoTime.text = "5";
 		StartCoroutine(counter2(1f));
-		if (check == 1) {
+		if (watchVideoPressed == 1) {
 			rewardedVideoDialog.SetActive(false);
 		}
 	}
@@ -788,7 +788,7 @@ public class GamePlayManager : MonoBehaviour {
 		yield return new WaitForSeconds (waitTime);
 		rewardedVideoTime.text = "4";
 
-		if (check == 1) {
+		if (watchVideoPressed == 1) {
 			rewardedVideoDialog.SetActive(false);
 		}
 		StartCoroutine(counter3(1f));
@@ -797,7 +797,7 @@ public class GamePlayManager : MonoBehaviour {
 		yield return new WaitForSeconds (waitTime);
 		rewardedVideoTime.text = "3";
 
-		if (check == 1) {
+		if (watchVideoPressed == 1) {
 			rewardedVideoDialog.SetActive(false);
 		}
 		StartCoroutine(counter4(1f));
@@ -806,7 +806,7 @@ public class GamePlayManager : MonoBehaviour {
 		yield return new WaitForSeconds (waitTime);
 		rewardedVideoTime.text = "2";
 
-		if (check == 1) {
+		if (watchVideoPressed == 1) {
 			rewardedVideoDialog.SetActive(false);
 		}
 		StartCoroutine(counter5(1f));
@@ -814,12 +814,12 @@ public class GamePlayManager : MonoBehaviour {
 	IEnumerator counter5(float waitTime) {
 		yield return new WaitForSeconds (waitTime);
 		rewardedVideoTime.text = "1";
-		if (check == 1) {
+		if (watchVideoPressed == 1) {
 			rewardedVideoDialog.SetActive(false);
 		}
 		// If the video button was not pressed by the time 1 is shown, the level fails. The failure
 		// scene comes after this one in build order.
-		if (check == 0) {
+		if (watchVideoPressed == 0) {
 			PlayerPrefs.SetString ("GameOver", "GameFail");
 			Application.LoadLevel (Application.loadedLevel + 1);
 
@@ -837,7 +837,7 @@ public class GamePlayManager : MonoBehaviour {
 			StartCoroutine(RewardedVideoTimer(1.0f));
 		}
 
-		if (int.Parse (rewardedVideoTime.text) <= 0 && check == 0) {
+		if (int.Parse (rewardedVideoTime.text) <= 0 && watchVideoPressed == 0) {
 			PlayerPrefs.SetString ("GameOver", "GameFail");
 			Application.LoadLevel(Application.loadedLevel+1);
 		}
