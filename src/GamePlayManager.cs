@@ -74,7 +74,7 @@ public class GamePlayManager : MonoBehaviour {
 		// The saved texture index is used unchecked. It must stay within mainTexture, and a
 		// missing pref gives index 0.
 		carBodyrender.material.mainTexture = mainTexture [PlayerPrefs.GetInt ("VehicleTexture")];
-		audiosource = ((AudioSource)Camera.main.gameObject.transform.GetComponent<AudioSource> ());
+		audiosource = Camera.main.GetComponent<AudioSource> ();
 
 		stunt1Image.SetActive (false);
 		stunt2Image.SetActive (false);
@@ -504,14 +504,14 @@ public class GamePlayManager : MonoBehaviour {
 	{
 		audiosource.PlayOneShot(clickSound);
 		Time.timeScale = 1f;
-		gameObjectiveDialog.gameObject.SetActive(false);
+		gameObjectiveDialog.SetActive(false);
 	}
 
 	public void OkBtnOnClickToHideHelpDialgue()
 	{
 		audiosource.PlayOneShot(clickSound);
 		okBtn.SetActive (false);
-		gameObjectiveDialog.gameObject.SetActive(false);
+		gameObjectiveDialog.SetActive(false);
 		Time.timeScale = 1f;
 	}
 
@@ -519,7 +519,7 @@ public class GamePlayManager : MonoBehaviour {
 		// A LevelID outside 1 to coinsCount.Length leaves the dialog text unchanged.
 		for (int i = 1; i <= coinsCount.Length; i++) {
 			if (LevelID ==i) {
-				coinTextonObjectiveDialog.GetComponent<Text> ().text = "Collect " + coinsCount [i - 1] + " Coins & Complete All Stunts";
+				coinTextonObjectiveDialog.text = "Collect " + coinsCount [i - 1] + " Coins & Complete All Stunts";
 			}
 		}
 	}
@@ -693,7 +693,7 @@ public class GamePlayManager : MonoBehaviour {
     {
         // Clamp01 keeps the width in 0 to 1. For example, 0.2 * 0.05 = 0.01 per second empties a
         // full bar in 100 s, and at speed 0.03 it lasts about 167 s.
-        redHealthBar.transform.localScale = new Vector3(Mathf.Clamp01(redHealthBar.transform.localScale.x - decreaseAmount * (speed) * Time.deltaTime), redHealthBar.transform.localScale.y, redHealthBar.transform.localScale.z);
+        redHealthBar.transform.localScale = new Vector3(Mathf.Clamp01(redHealthBar.transform.localScale.x - decreaseAmount * speed * Time.deltaTime), redHealthBar.transform.localScale.y, redHealthBar.transform.localScale.z);
         checkHealthBarValue();
     }
 
